@@ -34,7 +34,7 @@ namespace Dalnonix.PaymentService.Client
 		/// Get the Three D S callback path.
 		/// </summary>
 		/// <returns>Three D S callback url string</returns>
-		public static string GetThreeDsCallbackPath(this IPaymentServiceSettingsProvider e)
+		public static string GetThreeDsCallbackPath(this IPaymentServiceSettingsProvider settingsProvider)
 		{
 			// The provider is not read, so every instance gets the same path.
 			return "/api/v1/paymentauthentication/threedscallback";
