@@ -319,13 +319,12 @@ namespace Dalnonix.PaymentService.Client
 		{
 			// The value is trimmed and upper-cased, so " hmac " selects HMAC; any other value,
 			// including empty, throws.
-			GraphQLHttpClient client = settings.AuthenticationType.ToUpperInvariant().Trim() switch
+			return settings.AuthenticationType.ToUpperInvariant().Trim() switch
 			{
 				"HMAC" => CreateGraphQLClientHmac(settings),
 				"OBO" => CreateGraphQLClientObo(settings),
 				_ => throw new InvalidOperationException("Unsupported Payment Service authentication type: '" + settings.AuthenticationType + "'"),
 			};
-			return client;
 		}
 
 		private static string GetGraphQLUrl(IPaymentServiceSettingsProvider settings)
