@@ -2,8 +2,6 @@
  * Base of every result the client returns. The client fills ErrorMessage, while Errors comes from
  * deserialization and defaults to empty.
  */
-using System.Collections.Concurrent;
-
 namespace Dalnonix.PaymentService.Client.Response
 {
 	public abstract class ResponseBase
